@@ -1,0 +1,31 @@
+using System.Drawing;
+using morpho.mbop.api;
+using System.Windows.Forms;
+
+namespace MorphoFPLib
+{
+    /// <summary>
+    /// Shows each live frame from the scanner in the picture box handed to the constructor.
+    /// </summary>
+    public class clsLiveListener : LiveListener
+    {
+        private FPMorpho objTPMorphoFP;
+        public Bitmap ReturnImag;
+        private PictureBox m_picBox;
+        public clsLiveListener(PictureBox img)
+        {
+            m_picBox = img;
+        }
+        /// <summary>
+        /// Each call replaces the picture box image, so the box always shows the most recent frame.
+        /// </summary>
+        public void Live(AcquisitionDescriptor i__CorrespondingItem, morpho.mbop.api.Image i__Image, LiveData i__LiveData)
+        {
+            m_picBox.Image = (System.Drawing.Image)i__Image.GetDotNetImage();
+        }
+        public void Closing()
+        {
+        }
+
+    }
+}
