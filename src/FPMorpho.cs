@@ -231,6 +231,7 @@ namespace MorphoFPLib
                 }
                 //get acquisition descriptor
                 acqDesc = this.GetAcquisitionDescriptor(slapType, dfcMapping);
+                if (acqDesc == null) customErrorCode = 302;
                 // Create the acquisition object (to pilot all the online acquisition process)
                 acquisition = core.CreateAcquisition(acqDesc, selectedDevice);
 
@@ -244,11 +245,11 @@ namespace MorphoFPLib
                 LiveListener = new clsLiveListener(this.ImageBox);
                 acquisition.RegisterLiveListener(LiveListener);
 
+                itemListener = new clsItemStateListener(this);
+                acquisition.RegisterItemStateListener(itemListener);
+
                 // Launch the Acquisition
                 acquisition.StartOrContinue();
-
-                // This check runs after the acquisition has already been created and started.
-                if (acqDesc == null) customErrorCode = 302;
 
                 // polling loop, until the end of the acquisition
                 finishedImageBuf = null;
@@ -294,7 +295,7 @@ namespace MorphoFPLib
         {
             if (message.Equals("WAITING_ACQUISITION")) message = "Please launch the acquisition";
             else if (message.Equals("WAITING_RIGHT_SLAP")) message = "Please put your right hand";
-            else if (message.Equals("WAITING_LEFT_SLAP")) message = "Please put your lefy hand";
+            else if (message.Equals("WAITING_LEFT_SLAP")) message = "Please put your left hand";
             else if (message.Equals("WAITING_SLAP_THUMBS")) message = "Please put both thumbs";
             else if (message.Equals("WAITING_SLAP_FOREFINGERS")) message = "Please put both index fingers";
             else if (message.Equals("WAITING_SLAP_OTHER")) message = "Please put your fingers";
@@ -348,7 +349,7 @@ namespace MorphoFPLib
             int error = 0;
             if (message.Equals("WAITING_ACQUISITION")) message = "Please launch the acquisition";
             else if (message.Equals("WAITING_RIGHT_SLAP")) message = "Please put your right hand";
-            else if (message.Equals("WAITING_LEFT_SLAP")) message = "Please put your lefy hand";
+            else if (message.Equals("WAITING_LEFT_SLAP")) message = "Please put your left hand";
             else if (message.Equals("WAITING_SLAP_THUMBS")) message = "Please put both thumbs";
             else if (message.Equals("WAITING_SLAP_FOREFINGERS")) message = "Please put both index fingers";
             else if (message.Equals("WAITING_SLAP_OTHER")) message = "Please put your fingers";
@@ -433,6 +434,7 @@ namespace MorphoFPLib
         }
         public void StopCapture()
         {
+            if (acquisition != null) acquisition.Abort();
         }
 
         /// <summary>

@@ -11,6 +11,10 @@ namespace MorphoFPLib
     public class clsItemStateListener : ItemStateListener
     {
         private FPMorpho objTPMorphoFP;
+        public clsItemStateListener(FPMorpho newClassTPMorphoFP)
+        {
+            objTPMorphoFP = newClassTPMorphoFP;
+        }
 
         public void StateChanged(List<ItemStateData> items)
         {
