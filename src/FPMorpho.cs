@@ -124,9 +124,10 @@ namespace MorphoFPLib
             }
             catch (Exception eError)
             {
-                // A Core that was already created is closed on failure, but the field still holds
-                // it, so later "core == null" checks do not start a new one.
+                // A Core that was already created is closed on failure and let go, so the next
+                // "core == null" check starts a new one.
                 if (core != null) core.Close();
+                core = null;
 
                 if (customErrorCode == 0) customErrorCode = -1;
 
@@ -202,9 +203,10 @@ namespace MorphoFPLib
 
                 deviceList = core.GetDevicesList();
 
-                // If the list is null, the Core is rebuilt once and the device list fetched again.
+                // If the list is null, the Core is closed and rebuilt once and the device list fetched again.
                 if (deviceList == null)
                 {
+                    core.Close();
                     this.InitAgileTP();
                     deviceList = core.GetDevicesList();
                 }
@@ -278,8 +280,9 @@ namespace MorphoFPLib
             }
             catch (Exception eError)
             {
-                // Closing the Core here leaves the field set, so later calls reuse a closed Core.
+                // The Core is closed and let go, so the next call starts a new one.
                 if (core != null) core.Close();
+                core = null;
 
                 Logger.LogError("Error in MorphoFPLib.FPMprpho.startCapture()", eError);
 
@@ -582,6 +585,8 @@ namespace MorphoFPLib
                             bMap.Save(ms, ImageFormat.Bmp);
 
                             finishedImageBuf = ms.ToArray();
+                            ms.Dispose();
+                            bMap.Dispose();
                         }
                     }
                 }

@@ -17,11 +17,15 @@ namespace MorphoFPLib
             m_picBox = img;
         }
         /// <summary>
-        /// Each call replaces the picture box image, so the box always shows the most recent frame.
+        /// Each call replaces the picture box image, so the box always shows the most recent frame;
+        /// the frame this listener showed before is disposed once replaced.
         /// </summary>
         public void Live(AcquisitionDescriptor i__CorrespondingItem, morpho.mbop.api.Image i__Image, LiveData i__LiveData)
         {
-            m_picBox.Image = (System.Drawing.Image)i__Image.GetDotNetImage();
+            Bitmap objOldFrame = ReturnImag;
+            ReturnImag = i__Image.GetDotNetImage();
+            m_picBox.Image = (System.Drawing.Image)ReturnImag;
+            if (objOldFrame != null) objOldFrame.Dispose();
         }
         public void Closing()
         {

@@ -91,15 +91,20 @@ namespace MorphoFPLib.Tests
         [Fact]
         public void InitAgileTP_ReadsTheConfig_OrLogsWhyNot()
         {
-            Assert.Equal(0, NewFP().InitAgileTP());
+            FPMorpho objFP = NewFP();
+            Assert.Equal(0, objFP.InitAgileTP());
 
             MemoryAppender objAppender = new MemoryAppender();
             log4net.Config.BasicConfigurator.Configure(log4net.LogManager.GetRepository(typeof(FPMorpho).Assembly), objAppender);
             File.Delete("MorphoBOP_Config.dat");
-            Assert.Equal(-1, NewFP().InitAgileTP());
+            Assert.Equal(-1, objFP.InitAgileTP());
             log4net.Core.LoggingEvent error = Assert.Single(objAppender.GetEvents());
             Assert.Equal("File", error.LoggerName);
             Assert.IsType<FileNotFoundException>(error.ExceptionObject);
+
+            // The Core closed by the failure is not kept: once the config is back, a new one is opened.
+            File.WriteAllText("MorphoBOP_Config.dat", CONFIG);
+            Assert.Equal(new[] { "Calibrate Platen", "Calibrate Platen" }, Answering("OK", () => objFP.CalibrationAgileTP()));
         }
 
         [Fact]
@@ -126,9 +131,12 @@ namespace MorphoFPLib.Tests
         public void StartCapture_ReportsNoScannerNoDescriptorAndNoFinger()
         {
             File.WriteAllText("MorphoBOP_Config.dat", "");
-            Assert.Equal(301, NewFP().StartCapture(0, RIGHT_LITTLE_OFF));
+            FPMorpho objNoScanner = NewFP();
+            Assert.Equal(301, objNoScanner.StartCapture(0, RIGHT_LITTLE_OFF));
 
+            // Once a scanner is there, the Core closed by the failed capture is not reused.
             File.WriteAllText("MorphoBOP_Config.dat", CONFIG);
+            Assert.Equal(new[] { "Calibrate Platen", "Calibrate Platen" }, Answering("OK", () => objNoScanner.CalibrationAgileTP()));
             Assert.Equal(302, NewFP().StartCapture(5, RIGHT_LITTLE_OFF));
 
             FPMorpho objFP = NewFP();
