@@ -91,11 +91,9 @@ namespace MorphoFPLib
                     {
                         if (bData.HasImage())
                         {
-                            bData.GetImage().GetDotNetImage();
-                            Image image = bData.GetImage();
                             // Keeps the raw pixels of the last capture that has an image,
                             // overwriting any earlier one.
-                            finishedImageBuf = image.GetPixels(); 
+                            finishedImageBuf = bData.GetImage().GetPixels();
                         }
                     }
                 }
@@ -560,9 +558,9 @@ namespace MorphoFPLib
         public void updateImgResults(ref byte[] finishedImageBuf)
         {
             AcquisitionDescriptor allItems = new AcquisitionDescriptor();
-            foreach (BiometricItemType iAcquisitionType in Enum.GetValues(typeof(BiometricItemType)))
+            foreach (BiometricItemType iItemType in Enum.GetValues(typeof(BiometricItemType)))
             {
-                allItems.SetItemActivation(iAcquisitionType, true);
+                allItems.SetItemActivation(iItemType, true);
             }
 
             // With no captures the ref buffer is left unchanged, which stays null after
@@ -577,8 +575,6 @@ namespace MorphoFPLib
                         if (bData.HasImage())
                         {
                             System.Drawing.Bitmap bMap = bData.GetImage().GetDotNetImage();
-
-                            Image image = bData.GetImage();
 
                             MemoryStream ms = new MemoryStream();
 

@@ -24,7 +24,7 @@ namespace MorphoFPLib
         {
             Bitmap objOldFrame = ReturnImag;
             ReturnImag = i__Image.GetDotNetImage();
-            m_picBox.Image = (System.Drawing.Image)ReturnImag;
+            m_picBox.Image = ReturnImag;
             if (objOldFrame != null) objOldFrame.Dispose();
         }
         public void Closing()
