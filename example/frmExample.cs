@@ -40,11 +40,11 @@ namespace MorphoFPExample
             objFP = new FPMorpho(picFinger, this);
             Load += (s, e) => lblStatus.Text = "InitAgileTP: " + objFP.InitAgileTP();
             btnCalibrate.Click += (s, e) => objFP.CalibrationAgileTP();
-            btnCapture.Click += (s, e) => this.Capture();
+            btnCapture.Click += (s, e) => this.RunCapture();
             btnStop.Click += (s, e) => objFP.StopCapture();
             FormClosed += (s, e) => objFP.UnInitAgileTP();
         }
-        private void Capture()
+        private void RunCapture()
         {
             bool[] dfcMapping = txtMapping.Text.Length == 0 ? null : txtMapping.Text.Select(c => c == '1').ToArray();
             lblStatus.Text = "Capturing...";
